@@ -20,7 +20,7 @@ namespace PELRORIO
 
         public static void getCenterPositionForWindow(Control parent, Form child)
         {
-            Point p = parent.PointToScreen(new Point(parent.Left, parent.Top));
+            Point p = parent.PointToScreen(new Point(0, 0));
             // Manual start position is needed, or the form's own StartPosition would override Left
             // and Top when shown.
             child.StartPosition = FormStartPosition.Manual;
