@@ -35,6 +35,8 @@ namespace PELRORIO
         private string mes;
         /// <summary>접속시 메세지</summary>
         private string connMessage;
+        /// <summary>앞의 응답과 함께 받은 다음 응답</summary>
+        private string pending = "";
         /// <summary>write 나 read 버퍼</summary> 
         private byte[] buffer = new byte[BLOCK_SIZE];
         /// <summary>전송버퍼의 사이즈</summary>
@@ -187,6 +189,7 @@ namespace PELRORIO
             {
                 this.commandSocket.Close();
                 this.commandSocket = null;
+                pending = "";
             }
             if (this.dataSocket != null)
             {
@@ -231,6 +234,8 @@ namespace PELRORIO
             // 버퍼 사이즈 이상이면 다시 데이터 있는지 확인
             do
             {
+                // A reply received with the previous one is read first.
+                if (pending != "") { mes = pending; pending = ""; break; }
                 // 버퍼로부터 값 읽기
                 iBytes = commandSocket.Receive(buffer, buffer.Length, 0);
                 mes += this.encoding.GetString(buffer, 0, iBytes);
@@ -247,6 +252,15 @@ namespace PELRORIO
             this.mes = mes.Replace("\r\r", "\r").TrimEnd(new char[] { '\r', '\n' });
 
             string[] messages = mes.Replace("\n", "").Split('\r');
+            // One read may hold two replies, such as 426 for the transfer and 225 for ABOR. The
+            // lines after the first final line are kept for the next readReply.
+            for (int i = 0; i < messages.Length - 1; i++)
+            {
+                if (!System.Text.RegularExpressions.Regex.IsMatch(messages[i], "^[0-9]{3} ")) continue;
+                pending = string.Join("\r\n", messages, i + 1, messages.Length - i - 1);
+                Array.Resize(ref messages, i + 1);
+                mes = string.Join("\r\n", messages);
+            }
             foreach (string message in messages)
             {
                 if (this.OnMessage != null) this.OnMessage(new BaseMessageEventArgs(message));
@@ -465,21 +479,21 @@ namespace PELRORIO
         
         private static bool isInsideFolder(string folder, string path)
         {
-            // Both paths are normalized, and the trailing backslash keeps "C:\a" from matching
+            // Both paths are normalized, and the trailing separator keeps "C:\a" from matching
             // "C:\ab". The folder itself does not count, since the path must be strictly longer.
             // Case is ignored.
             string baseFull = Path.GetFullPath(folder + "\\");
-            if (!baseFull.EndsWith("\\")) baseFull += "\\";
+            if (!baseFull.EndsWith(Path.DirectorySeparatorChar.ToString())) baseFull += Path.DirectorySeparatorChar;
             string full = Path.GetFullPath(path);
             return full.Length > baseFull.Length && full.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase);
         }
 
         private void checkConnected()
         {
-            // Reconnects on demand with fixed settings in passive mode whenever the command
-            // connection is absent or dropped.
+            // Reconnects on demand in passive mode, to the host of the FTPHost setting, whenever
+            // the command connection is absent or dropped.
             if (this.commandSocket == null || !this.commandSocket.Connected)
-                this.Connect("ftpuser", "FTP_PASSWORD_PLACEHOLDER", "203.0.113.10", 21, true);
+                this.Connect("ftpuser", "FTP_PASSWORD_PLACEHOLDER", System.Configuration.ConfigurationManager.AppSettings["FTPHost"], 21, true);
         }
 
         #endregion FTP순수 기능 구현(Route)
@@ -531,8 +545,10 @@ namespace PELRORIO
                         else
                             datestr[2] = "20" + datestr[2];
                         // The time looks like "03:45PM": hour at chars 0-1, minutes at 3-4, AM/PM
-                        // at 5-6. For PM, 12 is added, so "03:45PM" becomes 15:45.
+                        // at 5-6. The hour is taken modulo 12 and 12 is added for PM, so "03:45PM"
+                        // becomes 15:45, "12:30PM" 12:30 and "12:30AM" 00:30.
                         string[] timestr = { filevalue[1].Substring(0, 2), filevalue[1].Substring(3, 2), filevalue[1].Substring(5, 2) };
+                        timestr[0] = (int.Parse(timestr[0]) % 12) + "";
                         if (timestr[2] == "PM")
                         {
                             timestr[0] = (int.Parse(timestr[0]) + 12) + "";
@@ -652,10 +668,7 @@ namespace PELRORIO
                 input = new FileStream(fullPath, FileMode.Open);
                 if (availREST)
                 {   // 피일 포인터 이동
-                    // The seek is rounded down to a multiple of the buffer length, e.g. beginByte
-                    // 1300 with 512 gives 1024. Progress counting still starts at beginByte.
-                    int n = beginByte / buffer.Length;
-                    input.Seek(n * buffer.Length, SeekOrigin.Begin);
+                    input.Seek(beginByte, SeekOrigin.Begin);
                 }
 
                 try
