@@ -29,4 +29,6 @@ seccomp_sandbox=NO
 pam_service_name=vsftpd
 secure_chroot_dir=/var/run/vsftpd/empty
 CONF
-pgrep -x vsftpd >/dev/null || $SUDO /usr/sbin/vsftpd /etc/vsftpd-pelrorio.conf
+# Any vsftpd already running (such as one the package started) gives way to this one.
+$SUDO pkill -x vsftpd && sleep 1 || true
+$SUDO /usr/sbin/vsftpd /etc/vsftpd-pelrorio.conf
