@@ -162,7 +162,7 @@ namespace PELRORIO
             return List.Contains(lf);
         }
 
-        public void CopyTo(LocalFileCollection[] array, int index)
+        public void CopyTo(LocalFile[] array, int index)
         {
             List.CopyTo(array, index);
         }

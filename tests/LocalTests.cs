@@ -29,6 +29,9 @@ namespace PELRORIO.Tests
             Assert.Equal(LocalFileType.Directory, files[0].FileType);
             Assert.Equal("a.txt", files[1].Name);
             Assert.Equal(3, files[1].Size);
+            LocalFile[] copy = new LocalFile[2];
+            files.CopyTo(copy, 0);
+            Assert.Equal("a.txt", copy[1].Name);
             Assert.Equal(Path.GetTempPath().TrimEnd('/'), files.ParentPath);
             LocalFileCollection sub = LocalFileController.GetFileList(LocalFileController.MakeFullPath(dir, "zsub"));
             Assert.Empty(sub);
