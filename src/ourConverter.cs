@@ -94,7 +94,7 @@ namespace PELRORIO
 			switch( type )
 			{
 				case 0 : //DateType.ShortType :
-					return StringToOracleDateString(date.ToShortDateString(), type);
+					return StringToOracleDateString(date.ToString("yyyy-MM-dd"), type);
 				case 1 : //DateType.LongType :
 					return StringToOracleDateString(date.ToString("yyyy-MM-dd HH:mm:ss"), type);
 			}

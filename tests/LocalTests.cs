@@ -103,7 +103,16 @@ namespace PELRORIO.Tests
 
             DateTime date = new DateTime(2024, 1, 17, 9, 5, 7);
             Assert.Equal("To_Date('2024-01-17 09:05:07', 'YYYY-MM-DD HH24:MI:SS')", ourConverter.StringToOracleDateString(date, 1));
-            Assert.Equal("To_Date('" + date.ToShortDateString() + "', 'YYYY-MM-DD')", ourConverter.StringToOracleDateString(date, 0));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                Assert.Equal("To_Date('2024-01-17', 'YYYY-MM-DD')", ourConverter.StringToOracleDateString(date, 0));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
             Assert.Equal("To_Date('x''y', 'YYYY-MM-DD')", ourConverter.StringToOracleDateString("x'y", 0));
             Assert.Equal("", ourConverter.StringToOracleDateString("2024-01-17", 2));
 
