@@ -490,10 +490,11 @@ namespace PELRORIO
 
         private void checkConnected()
         {
-            // Reconnects on demand in passive mode, to the host of the FTPHost setting, whenever
-            // the command connection is absent or dropped.
+            // Reconnects on demand in passive mode whenever the command connection is absent or
+            // dropped: to the server that Connect last named, or before any Connect to the host of
+            // the FTPHost setting on port 21.
             if (this.commandSocket == null || !this.commandSocket.Connected)
-                this.Connect("ftpuser", "FTP_PASSWORD_PLACEHOLDER", System.Configuration.ConfigurationManager.AppSettings["FTPHost"], 21, true);
+                this.Connect("ftpuser", "FTP_PASSWORD_PLACEHOLDER", this.remoteHost ?? System.Configuration.ConfigurationManager.AppSettings["FTPHost"], this.remoteHost == null ? 21 : this.remotePort, true);
         }
 
         #endregion FTP순수 기능 구현(Route)

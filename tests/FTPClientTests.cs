@@ -275,6 +275,9 @@ namespace PELRORIO.Tests
             e = Assert.Throws<FTPException>(() => client.Connect("ftpuser", Password, "127.0.0.1", port, true));
             Assert.Equal(FTPExceptionMsg.INVAILD_HOST, e.Message);
             Assert.False(client.IsConnected);
+            // A later call goes back to the server that Connect named, not to the FTPHost setting.
+            e = Assert.Throws<FTPException>(() => client.GetFileList(Home));
+            Assert.Equal(FTPExceptionMsg.INVAILD_HOST, e.Message);
         }
 
         /// <summary>
