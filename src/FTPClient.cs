@@ -625,8 +625,8 @@ namespace PELRORIO
             FTPTransferResult result = FTPTransferResult.Success;
             try
             {
-                // A nonzero beginByte selects APPE instead of STOR. REST is sent only if the probe
-                // succeeded.
+                // A nonzero beginByte selects APPE instead of STOR, and the file is sent from
+                // beginByte. REST is sent only if the probe succeeded.
                 string fullPath = curPath + "\\" + fileName;
 
                 SetBinaryMode(true);
@@ -667,7 +667,7 @@ namespace PELRORIO
                 if (OnNoop != null) OnNoop(false);
 
                 input = new FileStream(fullPath, FileMode.Open);
-                if (availREST)
+                if (beginByte > 0)
                 {   // 피일 포인터 이동
                     input.Seek(beginByte, SeekOrigin.Begin);
                 }
