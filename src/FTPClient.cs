@@ -831,15 +831,19 @@ namespace PELRORIO
         public bool Stop()
         {
             // The data socket is shut down before ABOR is sent. Both 226 and 426 count as a
-            // stopped transfer.
+            // stopped transfer. The lock keeps the transfer thread's reply from replacing
+            // retValue before it is read.
             checkConnected();
             if (dataSocket != null && dataSocket.Connected)
             {
                 dataSocket.Shutdown(SocketShutdown.Both);
-                sendCommand("ABOR");
+                lock (this)
+                {
+                    sendCommand("ABOR");
 
-                // Acceptable return value : 426, 226
-                return (this.retValue == 226 || this.retValue == 426);
+                    // Acceptable return value : 426, 226
+                    return (this.retValue == 226 || this.retValue == 426);
+                }
             }
             else return false;
         }
