@@ -173,10 +173,12 @@ namespace PELRORIO
             catch (SocketException)
             {
                 // Socket and IO failures surface to callers only as FTPException.
+                tmp.Close();
                 throw new FTPException(FTPExceptionMsg.INVAILD_HOST);
             }
             catch (IOException)
             {
+                tmp.Close();
                 throw new FTPException(FTPExceptionMsg.CONNECT_FAIL);
             }
         }
@@ -184,7 +186,7 @@ namespace PELRORIO
         private void closeSocket()
         {
             // Only the command and data sockets are closed here. The listen socket is closed in
-            // acceptListenSocket.
+            // acceptListenSocket, or where the server refuses the transfer.
             if (this.commandSocket != null)
             {
                 this.commandSocket.Close();
@@ -342,6 +344,7 @@ namespace PELRORIO
                     // This check applies to the reply to PORT, before LIST is sent.
                     if (this.retValue != 200 && this.retValue != 150)
                     {
+                        listenSocket.Close();
                         throw new FTPException(FTPExceptionMsg.ERR_DATACONNECTION_OPEN);
                     }
                     sendCommand("LIST");
@@ -362,6 +365,7 @@ namespace PELRORIO
                 }
                 else if (this.retValue != 150 && this.retValue != 125)
                 {
+                    if (!isPassMode) listenSocket.Close();
                     throw new FTPException(FTPExceptionMsg.ERR_DATACONNECTION_OPEN);
                 }
 
@@ -658,6 +662,7 @@ namespace PELRORIO
                 // 125 and 150 mean the data connection is open or opening.
                 if (this.retValue != 125 && this.retValue != 150)
                 {
+                    if (!isPassMode) listenSocket.Close();
                     throw new FTPException(FTPExceptionMsg.ERR_DATACONNECTION_OPEN);
                 }
 
@@ -769,6 +774,7 @@ namespace PELRORIO
 
                 if (this.retValue != 125 && this.retValue != 150)
                 {
+                    if (!isPassMode) listenSocket.Close();
                     throw new FTPException(FTPExceptionMsg.ERR_DATACONNECTION_OPEN);
                 }
 
