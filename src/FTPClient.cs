@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.IO;
 using System.Collections.Generic;
 
@@ -65,9 +66,9 @@ namespace PELRORIO
         /// <summary>파일 output stream</summary>
         private FileStream output;
         /// <summary>인코딩</summary>
-        private System.Text.Encoding encoding;
+        private Encoding encoding;
 
-        #endregion delegate and event
+        #endregion field
 
         #region constructor
 
@@ -79,7 +80,7 @@ namespace PELRORIO
         {
             Main = main;
             remotePath = "/";
-            this.encoding = System.Text.Encoding.Default;
+            this.encoding = Encoding.Default;
         }
 
         #endregion constructor
@@ -167,7 +168,7 @@ namespace PELRORIO
                 // The first resolved address is used for both the command and data connections.
                 IPEndPoint serverAddress = new IPEndPoint(Dns.Resolve(this.remoteHost).AddressList[0], port);
                 
-                tmp.Connect(serverAddress);;
+                tmp.Connect(serverAddress);
                 return tmp;
             }
             catch (SocketException)
@@ -258,7 +259,7 @@ namespace PELRORIO
             // lines after the first final line are kept for the next readReply.
             for (int i = 0; i < messages.Length - 1; i++)
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(messages[i], "^[0-9]{3} ")) continue;
+                if (!Regex.IsMatch(messages[i], "^[0-9]{3} ")) continue;
                 pending = string.Join("\r\n", messages, i + 1, messages.Length - i - 1);
                 Array.Resize(ref messages, i + 1);
                 mes = string.Join("\r\n", messages);
@@ -441,7 +442,7 @@ namespace PELRORIO
             // Turns the first (OSType - 1) runs of spaces into one '\' separator each. Later
             // spaces are kept, so a name containing spaces stays in one field. The field count
             // therefore depends on the enum's numeric value.
-            System.Text.StringBuilder ret = new StringBuilder();
+            StringBuilder ret = new StringBuilder();
             bool isBlank = false;
             int packNum = 0;
 
@@ -501,7 +502,7 @@ namespace PELRORIO
                 this.Connect("ftpuser", "FTP_PASSWORD_PLACEHOLDER", this.remoteHost ?? System.Configuration.ConfigurationManager.AppSettings["FTPHost"], this.remoteHost == null ? 21 : this.remotePort, true);
         }
 
-        #endregion FTP순수 기능 구현(Route)
+        #endregion private function
 
         #region exposed function
 
@@ -545,7 +546,7 @@ namespace PELRORIO
                         // becomes 1999.
                         int year = int.Parse("20" + datestr[2]);
 
-                        if (year > System.DateTime.Now.Year)
+                        if (year > DateTime.Now.Year)
                             datestr[2] = "19" + datestr[2];
                         else
                             datestr[2] = "20" + datestr[2];
@@ -597,7 +598,7 @@ namespace PELRORIO
                         }
                         else
                         {
-                            file.Date = ourConverter.StringToDateTime(string.Format("{0}-{1:00}-{2:00} {3}", System.DateTime.Now.Year, ourConverter.MonthStringToInt(filevalue[5]), int.Parse(filevalue[6]), filevalue[7]));
+                            file.Date = ourConverter.StringToDateTime(string.Format("{0}-{1:00}-{2:00} {3}", DateTime.Now.Year, ourConverter.MonthStringToInt(filevalue[5]), int.Parse(filevalue[6]), filevalue[7]));
                         }
                         file.Name = filevalue[8];
                         if (Type == "l")
