@@ -356,13 +356,13 @@ namespace PELRORIO
                     sendCommand("LIST");
                 }
 
-                bool ctrl = false;
+                bool completed = false;
 
                 // A 226 here means the server already finished, so no completion reply is read
                 // later.
                 if (this.retValue == 226)
                 {
-                    ctrl = true;
+                    completed = true;
                 }
                 else if (this.retValue != 150 && this.retValue != 125)
                 {
@@ -398,15 +398,12 @@ namespace PELRORIO
 
                 mes = encoding.GetString(content, 0, totalBytes);
 
-                char[] cr = new char[1];
-                cr[0] = '\n';
-
                 string[] files;
 
                 // Lines are split on LF, and a trailing CR is trimmed from each.
                 this.mes = mes.TrimEnd(new char[] { '\n' });
 
-                files = mes.Split(cr);
+                files = mes.Split('\n');
                 for (int i = 0; i < files.Length; i++)
                 {
                     files[i] = files[i].Trim(new char[] { '\r' });
@@ -415,7 +412,7 @@ namespace PELRORIO
                 dataSocket.Close();
 
                 // The completion reply is read only if 226 did not arrive earlier.
-                if (!ctrl)
+                if (!completed)
                 {
                     readReply();
                     if (this.retValue != 226)
@@ -518,23 +515,23 @@ namespace PELRORIO
             string[] list = getFileListArray(mask);
 
             FTPFile file;
-            foreach (string imsi in list)
+            foreach (string line in list)
             {
                 // Blank lines and the "total" header line are not entries.
-                if (imsi == "")
+                if (line == "")
                 {
                     continue;
                 }
 
-                if (imsi.Length >= 5)
+                if (line.Length >= 5)
                 {
-                    if (imsi.Substring(0, 5) == "total")
+                    if (line.Substring(0, 5) == "total")
                     {
                         continue;
                     }
                 }
                 file = new FTPFile();
-                string[] filevalue = this.ReplaceBlank(imsi).Split('\\');
+                string[] filevalue = this.ReplaceBlank(line).Split('\\');
                 // Lines that produce no separator are skipped.
                 if (filevalue.Length > 1)
                 {
