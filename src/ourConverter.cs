@@ -166,7 +166,7 @@ namespace PELRORIO
 						strBySize = "GB";
 					}					
 				}
-				ReturnValue = dbSize.ToString("###,###,###").ToString() + strBySize;
+				ReturnValue = dbSize.ToString("###,###,###") + strBySize;
 			}
 			else if( nDownSize == 0 ) ReturnValue = "0KB";
 			else
@@ -176,7 +176,7 @@ namespace PELRORIO
 				{
 					dbSize = nDownSize;
 					strBySize = "B";
-					ReturnValue = dbSize.ToString("###,###,###").ToString() + strBySize;
+					ReturnValue = dbSize.ToString("###,###,###") + strBySize;
 				}
 			}			
 			return ReturnValue;
