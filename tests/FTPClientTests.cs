@@ -10,7 +10,7 @@ using Xunit;
 
 namespace PELRORIO.Tests
 {
-    /// <summary>The FTP jobs against the test vsftpd on 127.0.0.1 (tests/ftp-server.sh).</summary>
+    /// <summary>FTPClient against the test vsftpd on 127.0.0.1 (tests/ftp-server.sh).</summary>
     public class FTPClientTests
     {
         const string Home = "/home/ftpuser/";

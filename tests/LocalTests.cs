@@ -5,7 +5,7 @@ using Xunit;
 
 namespace PELRORIO.Tests
 {
-    /// <summary>The local folder jobs, sorting, the converters and the validator.</summary>
+    /// <summary>The local folder, sorting, the converters and the validator.</summary>
     public class LocalTests
     {
         static string LocalFolder(string name)
